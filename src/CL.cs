@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using Newtonsoft.JsonEditor;
+using Newtonsoft.Json;
 using System.Text.RegularExpressions;
 using AETools;
 using StackTrace = System.Diagnostics.StackTrace;

@@ -1,0 +1,6 @@
+namespace AETools {
+    public enum PlayModeState {
+        Edit,
+        Playing,
+    }
+}
