@@ -1,5 +1,7 @@
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.CompilerServices;
+using UnityEditor;
 using UnityEngine;
 using Xunit;
 using LogType = UnityEngine.LogType;
@@ -79,5 +81,15 @@ public class LogTests : ConsoleTest {
         Assert.Equal("Game.Player.Jump Player.cs:42", message.info.ToString());
         Assert.Equal("Assets/Scripts/Player.cs", message.info.fileName);
         Assert.Equal("Game.Input.Update :0", message.stack[2].ToString());
+    }
+
+    [Fact]
+    public void StartCapturesUnityLogAndClearsOnPlay() {
+        RuntimeHelpers.RunClassConstructor(typeof(CLStart).TypeHandle);
+        UnityEngine.Debug.Log("from unity");
+        Assert.Equal("from unity", Assert.Single(CL.GetStack()).message);
+        CL.GetSettings().clearOnPlay = true;
+        EditorApplication.EnterPlaymode();
+        Assert.Empty(CL.GetStack());
     }
 }
