@@ -159,10 +159,13 @@ public partial class CL {
             }
         }
         item.info = GetStackInfo(frames[index]);
+        if (settings.filtersClass.Contains(item.info.className)) {
+            return null;
+        }
         for (var i = index + 1; i < frames.Length; i++) {
             item.stack.Add(GetStackInfo(frames[i]));
         }
-        return settings.filtersClass.Contains(item.info.className) ? null : item;
+        return item;
     }
 
     static Message.StackInfo GetStackInfo(StackFrame frame) {
