@@ -276,18 +276,14 @@ public partial class CL {
             // When the file holds more lines than allowed, it is rewritten with only the newest
             // maxCount lines; for example, 1200 lines with maxCount 1000 keeps lines 200 to 1199.
             if (length > maxCount) {
-                File.WriteAllText(@file, string.Empty);
-                var logFile = File.AppendText(@file);
+                File.WriteAllLines(@file, lines[(length - maxCount)..]);
                 for (int i = length - maxCount; i < length; i++) {
-                    logFile.WriteLine(lines[i]);
                     var msg = JsonConvert.DeserializeObject<Message>(lines[i]);
                     // richText is not serialized, so it has to be rebuilt after each message is
                     // deserialized.
                     msg.Init();
                     messages.Add(msg);
                 }
-                logFile.Flush();
-                logFile.Close();
             } else {
                 foreach (var item in lines) {
                     var msg = JsonConvert.DeserializeObject<Message>(item);
