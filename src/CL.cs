@@ -227,8 +227,8 @@ public partial class CL {
     /// Library folder, so the console history survives editor restarts.
     /// </summary>
     public class LogCache {
-        private static string patch = "Library" + Path.DirectorySeparatorChar + "EditorSetting";
-        private static string file = patch + Path.DirectorySeparatorChar + "log.txt";
+        private static string directory = "Library" + Path.DirectorySeparatorChar + "EditorSetting";
+        private static string file = directory + Path.DirectorySeparatorChar + "log.txt";
 
 
         public static void Add(Message message) {
@@ -238,8 +238,8 @@ public partial class CL {
                 return;
             }
 
-            if (!Directory.Exists(patch)) {
-                Directory.CreateDirectory(patch);
+            if (!Directory.Exists(directory)) {
+                Directory.CreateDirectory(directory);
             }
 
             // The file is opened, appended and closed on every message; with no writer kept open
@@ -251,8 +251,8 @@ public partial class CL {
         }
 
         public static void Update(List<Message> messages) {
-            if (!Directory.Exists(patch)) {
-                Directory.CreateDirectory(patch);
+            if (!Directory.Exists(directory)) {
+                Directory.CreateDirectory(directory);
             }
 
             // Empties the file first, so after Update it holds exactly the given list, in order.
