@@ -244,7 +244,7 @@ public partial class CL {
 
             // The file is opened, appended and closed on every message; with no writer kept open
             // between calls, each line is complete on disk as soon as Add returns.
-            var logFile = File.AppendText(@file);
+            var logFile = File.AppendText(file);
             logFile.WriteLine(JsonConvert.SerializeObject(message));
             logFile.Flush();
             logFile.Close();
@@ -257,7 +257,7 @@ public partial class CL {
 
             // Empties the file first, so after Update it holds exactly the given list, in order.
             Clear();
-            var logFile = File.AppendText(@file);
+            var logFile = File.AppendText(file);
             foreach (var item in messages) {
                 logFile.WriteLine(JsonConvert.SerializeObject(item));
             }
@@ -267,16 +267,16 @@ public partial class CL {
 
         public static List<Message> Read(int maxCount) {
             List<Message> messages = new List<Message>();
-            if (!File.Exists(@file)) {
+            if (!File.Exists(file)) {
                 return messages;
             }
 
-            string[] lines = File.ReadAllLines(@file);
+            string[] lines = File.ReadAllLines(file);
             int length = lines.Length;
             // When the file holds more lines than allowed, it is rewritten with only the newest
             // maxCount lines; for example, 1200 lines with maxCount 1000 keeps lines 200 to 1199.
             if (length > maxCount) {
-                File.WriteAllLines(@file, lines[(length - maxCount)..]);
+                File.WriteAllLines(file, lines[(length - maxCount)..]);
                 for (int i = length - maxCount; i < length; i++) {
                     var msg = JsonConvert.DeserializeObject<Message>(lines[i]);
                     // richText is not serialized, so it has to be rebuilt after each message is
