@@ -6,7 +6,7 @@ namespace Game.Psp
 		/// <summary>
 		/// None is 1, not 0, so a default value matches no named member.
 		/// </summary>
-		None = 1, // 0x1
-		Self = 2  // 0x2
+		None = 1,
+		Self = 2
 	}
 }
